@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BtnCloseApp : MonoBehaviour
+{
+    public void CloseApp()
+    {
+        Application.Quit();
+    }
+}

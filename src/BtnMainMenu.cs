@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BtnMainMenu : MonoBehaviour
+{
+    private GameManager gameManager;
+    private void Start()
+    {
+        gameManager = FindObjectOfType<GameManager>();
+
+        gameObject.GetComponent<Button>().onClick.AddListener(() =>
+        {
+            gameManager.LoadScene(1);
+        }); 
+    }
+}
