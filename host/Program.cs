@@ -134,7 +134,7 @@ public static class Program
                 var drags = Enumerable.Range(1, 4).Select(i => Place(new GameObject("drag" + i), 100 * i, 0)).ToArray();
                 foreach (var drag in drags) drag.AddComponent<Draggable>();
                 var zwroty = Add<ZwrotyManager>("ZwrotyManager");
-                zwroty.zwroty_0 = new[] { Task(1), Task(2) };
+                zwroty.zwroty_0 = new[] { Task(1, 4), Task(2, 3) };
                 zwroty.spot1 = Place(new GameObject("spot1"), 150, 300);
                 zwroty.spot2 = Place(new GameObject("spot2"), 350, 300);
                 Set(zwroty.spot1.AddComponent<DraggableSpot>(), ("objName", "1"));
@@ -175,11 +175,11 @@ public static class Program
         return g;
     }
 
-    private static Zwroty Task(int n)
+    private static Zwroty Task(int n, int pictures)
     {
         var task = new Zwroty();
-        Set(task, ("DragImage", Enumerable.Range(1, 4).Select(i => Art($"zwrot{n}_obraz{i}")).ToArray()),
-            ("DragImageGrey", Enumerable.Range(1, 4).Select(i => Art($"zwrot{n}_obraz{i}_szary")).ToArray()),
+        Set(task, ("DragImage", Enumerable.Range(1, pictures).Select(i => Art($"zwrot{n}_obraz{i}")).ToArray()),
+            ("DragImageGrey", Enumerable.Range(1, pictures).Select(i => Art($"zwrot{n}_obraz{i}_szary")).ToArray()),
             ("txtClip", Clip("zwrot" + n)), ("imageTxt", Art($"zwrot{n}_tekst")));
         return task;
     }

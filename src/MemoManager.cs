@@ -82,7 +82,7 @@ public class MemoManager : MonoBehaviour
 
     public void SetPlanszaNrTxt()
     {
-        txtPlanszaNr.text = elementNumber.ToString();
+        txtPlanszaNr.text = (currentPanel + 1).ToString();
     }
 
     public void PlayOpisZadania()

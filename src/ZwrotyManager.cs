@@ -130,7 +130,7 @@ public class ZwrotyManager : MonoBehaviour
                 do
                 {
                     randomNumber = Random.Range(2, count);
-                } while (randomNumber == prew);
+                } while (randomNumber == prew && count > 3);
                 dragObj.Add(randomNumber);
                 prew = randomNumber;
             }

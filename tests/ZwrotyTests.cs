@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +15,7 @@ public class ZwrotyTests : Player
     private static Draggable Picture(int number) => Object.FindObjectsOfType<Draggable>().First(d => d.objName == number.ToString());
 
     [Fact]
-    public void TheArrowsMoveBetweenTasks()
+    public async Task TheArrowsMoveBetweenTasks()
     {
         var first = Do("show");
         Assert.Contains("txtPlanszaNr \"1 / 2\"", first);
@@ -26,8 +27,12 @@ public class ZwrotyTests : Player
         Assert.Contains(pictures, l => l.EndsWith("<zwrot1_obraz2>"));
         Assert.Equal(4, pictures.Distinct().Count());
 
-        Assert.Equal("sound: click\n", Do("click btnRight"));
+        // The second task has only three pictures: the third one shows twice.
+        var moved = Task.Run(() => Do("click btnRight"));
+        Assert.Same(moved, await Task.WhenAny(moved, Task.Delay(10000)));
+        Assert.Equal("sound: click\n", await moved);
         var last = Do("show");
+        Assert.Equal(new[] { "1", "2", "3", "3" }, Enumerable.Range(1, 4).Select(i => Line("drag" + i)[^2..^1]).Order());
         Assert.Contains("txtPlanszaNr \"2 / 2\"", last);
         Assert.Contains("btnLeft [button]", last);
         Assert.DoesNotContain("btnRight", last);
