@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[CreateAssetMenuAttribute(fileName = "Zwroty", menuName = "Create new task Zwroty")]
+[CreateAssetMenu(fileName = "Zwroty", menuName = "Create new task Zwroty")]
 public class Zwroty : ScriptableObject
 {
     [SerializeField] private Sprite[] DragImage;
