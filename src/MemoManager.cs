@@ -37,7 +37,7 @@ public class MemoManager : MonoBehaviour
     {
         gameManager = FindObjectOfType<GameManager>();
 
-        imgPlanszaNr.GetComponent<Image>().sprite = gameManager.imgPlanszaTlo;
+        imgPlanszaNr.sprite = gameManager.imgPlanszaTlo;
 
         timeStart = 0;
         txtTime.enabled = false;
@@ -72,7 +72,7 @@ public class MemoManager : MonoBehaviour
         timePause = false;
         txtPause.enabled = false;
 
-        panel.gameObject.SetActive(true);
+        panel.SetActive(true);
 
         elementNumber = 24;
         CreateMemoPanel(0, elementNumber);
@@ -115,7 +115,7 @@ public class MemoManager : MonoBehaviour
         {
             for (int i = 0; i < respawnsBtnPrefab.Count; i++)
             {
-                Destroy(respawnsBtnPrefab[i].gameObject);
+                Destroy(respawnsBtnPrefab[i]);
             }
             respawnsBtnPrefab.Clear();
             ikons.Clear();

@@ -37,7 +37,7 @@ public class ZwrotyManager : MonoBehaviour
     private void Start()
     {
         gameManager = FindObjectOfType<GameManager>();
-        imgPlanszaNr.GetComponent<Image>().sprite = gameManager.imgPlanszaTlo;
+        imgPlanszaNr.sprite = gameManager.imgPlanszaTlo;
         StartCoroutine(WaitAndPlayNazwa(0.5f));
         StartCoroutine(WaitAndPlayOpisZadania(1.7f));
         Draggable.matchDragObj = 0;
@@ -168,12 +168,12 @@ public class ZwrotyManager : MonoBehaviour
     }
     IEnumerator waitForGObtnRight()
     {
-        btnLeft.GetComponent<Button>().interactable = false;
-        btnRight.GetComponent<Button>().interactable = false;
+        btnLeft.interactable = false;
+        btnRight.interactable = false;
         yield return new WaitForSeconds(3.5f);
         BtnRightClick();
-        btnLeft.GetComponent<Button>().interactable = true;
-        btnRight.GetComponent<Button>().interactable = true;
+        btnLeft.interactable = true;
+        btnRight.interactable = true;
     }
     public void BtnRightwait()
     {
