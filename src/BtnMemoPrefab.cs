@@ -60,7 +60,7 @@ public class BtnMemoPrefab : MonoBehaviour
         if (FirstClickBtn == null)
         {
             btn.enabled = false;
-            StartCoroutine(WaitPleace(0.0001f, 1f, btn));
+            StartCoroutine(FlipCard(0.0001f, 1f, btn));
             FirstSpriteClicked = memo_ikona;
             FirstClickBtn = btn;
 
@@ -68,7 +68,7 @@ public class BtnMemoPrefab : MonoBehaviour
         else if (SecondClickBtn == null)
         {
             btn.enabled = false;
-            StartCoroutine(WaitPleace(0.0001f, 1f, btn));
+            StartCoroutine(FlipCard(0.0001f, 1f, btn));
             SecondSpriteClicked = memo_ikona;
             SecondClickBtn = btn;
 
@@ -95,7 +95,7 @@ public class BtnMemoPrefab : MonoBehaviour
         }
     }
 
-    IEnumerator WaitPleace(float duration, float size, Button button)
+    IEnumerator FlipCard(float duration, float size, Button button)
     {
         while (size > 0.1)
         {

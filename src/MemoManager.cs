@@ -55,7 +55,7 @@ public class MemoManager : MonoBehaviour
     {
         if(gamePlay && !timePause)
         {
-            CountDownTime();
+            CountTime();
         }
     }
 
@@ -178,7 +178,7 @@ public class MemoManager : MonoBehaviour
         }
     }
 
-    public void CountDownTime()
+    public void CountTime()
     {
         timeCurrent += Time.deltaTime;
 
@@ -228,9 +228,9 @@ public class MemoManager : MonoBehaviour
         StartCoroutine(waitChangePanel(currentPanel));
     }
 
-    private IEnumerator waitChangePanel(int panel)
+    private IEnumerator waitChangePanel(int panelNumber)
     {
         yield return new WaitForSeconds(1.6f);
-        SetPanel(panel);
+        SetPanel(panelNumber);
     }
 }
